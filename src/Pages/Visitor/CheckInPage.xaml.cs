@@ -1,8 +1,5 @@
-using CommunityToolkit.Maui;
-using Visitors.app.ViewModels;
 using Microsoft.Extensions.DependencyInjection;
 using Visitors.app.Services;
-using SdkApi;
 using ZXing.Net.Maui.Controls;
 
 namespace Visitors.app.Pages.Visitor;

@@ -1,6 +1,5 @@
 using Visitors.app.Models;
 using Visitors.app.PrintStation;
-using CommunityToolkit.Maui.Alerts;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using System.ComponentModel.DataAnnotations;

@@ -4,6 +4,7 @@ using Android.Nfc;
 using Android.OS;
 using System.Text;
 using Visitors.app.PrintStation;
+using Application = Android.App.Application;
 using Exception = System.Exception;
 
 
