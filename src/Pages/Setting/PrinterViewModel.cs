@@ -1,6 +1,7 @@
 using System.Collections.ObjectModel;
 using CommunityToolkit.Mvvm.ComponentModel;
 using Visitors.app.Models;
+using Visitors.app.Services;
 
 namespace Visitors.app.Pages.Setting;
 
@@ -16,4 +17,15 @@ public partial class PrinterViewModel : BaseViewModel
     Printer _highlightedPrinter;
     [ObservableProperty]
     bool _isSelectingPrinter;
+
+    /// <summary>
+    /// The printer chosen in the list, or by its NFC tag, becomes the current printer.
+    /// </summary>
+    partial void OnHighlightedPrinterChanged(Printer value)
+    {
+        if (value != null)
+        {
+            CurrentUser.SetPrinter(new CurrentPrinter { Id = value.Id, Name = value.Name, Address = value.Address, Icon = value.Icon });
+        }
+    }
 }

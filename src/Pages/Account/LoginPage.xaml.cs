@@ -1,0 +1,11 @@
+namespace Visitors.app.Pages.Account;
+
+public partial class LoginPage : ContentPage
+{
+    public LoginPage(LoginViewModel viewModel)
+    {
+        InitializeComponent();
+        BindingContext = viewModel;
+        viewModel.Page = this;
+    }
+}
