@@ -66,6 +66,7 @@ namespace AndroidHost
             Alerts = new ConcurrentQueue<string>();
             CurrentPage = null;
             DispatcherProvider.SetCurrent(new ImmediateDispatcherProvider());
+            DependencyService.RegisterSingleton<IFontNamedSizeService>(new NamedSizes());
             typeof(Preferences).GetMethod("SetDefault", BindingFlags.NonPublic | BindingFlags.Static)!
                 .Invoke(null, new object[] { new FilePreferences() });
         }
@@ -77,8 +78,8 @@ namespace AndroidHost
             var handler = new WindowStandInHandler();
             handler.SetMauiContext(context);
             _window.Handler = handler;
-            _window.ModalPushed += (_, e) => Show(e.Modal);
-            _window.ModalPopped += (_, e) => Show(_window.Navigation.ModalStack.LastOrDefault() ?? CurrentShellPage());
+            _window.ModalPushed += (_, _) => Show(TopPage());
+            _window.ModalPopped += (_, _) => Show(TopPage());
             if (_window.Page is Shell shell)
             {
                 GiveHandler(shell);
@@ -86,17 +87,19 @@ namespace AndroidHost
                 shell.PropertyChanged += (_, e) =>
                 {
                     if (e.PropertyName == nameof(Shell.CurrentState))
-                        Show(CurrentShellPage());
+                        Show(TopPage());
                 };
             }
-            Show(CurrentShellPage() ?? _window.Page);
+            Show(TopPage());
         }
 
-        private static Page? CurrentShellPage()
+        /// <summary>The top modal page, else the shell's current page, made if need be.</summary>
+        private static Page? TopPage()
         {
-            return _window?.Page is Shell shell && shell.CurrentItem?.CurrentItem?.CurrentItem is IShellContentController content
-                ? content.GetOrCreateContent()
-                : _window?.Page;
+            return _window!.Navigation.ModalStack.LastOrDefault()
+                ?? (_window.Page is Shell shell && shell.CurrentItem?.CurrentItem?.CurrentItem is IShellContentController content
+                    ? content.GetOrCreateContent()
+                    : _window.Page);
         }
 
         private static void Show(Page? page)
@@ -158,6 +161,21 @@ namespace AndroidHost
     internal sealed class ViewStandInHandler() : ViewHandler<IView, object>(new PropertyMapper<IView, ViewStandInHandler>())
     {
         protected override object CreatePlatformView() => new();
+    }
+
+    /// <summary>Android's sizes, in device-independent units, for the named font sizes.</summary>
+    internal sealed class NamedSizes : IFontNamedSizeService
+    {
+        public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes) => size switch
+        {
+            NamedSize.Micro => 10,
+            NamedSize.Medium => 17,
+            NamedSize.Large => 22,
+            NamedSize.Caption => 12,
+            NamedSize.Title => 24,
+            NamedSize.Header => 96,
+            _ => 14
+        };
     }
 
     /// <summary>Runs each action at once on the calling thread.</summary>

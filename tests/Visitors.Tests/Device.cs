@@ -28,7 +28,7 @@ public sealed class Device : IAsyncDisposable
     {
         var device = new Device();
         var url = $"http://127.0.0.1:{Interlocked.Increment(ref _port)}";
-        device._api = VisitorsApi.ApiServer.Create(["--urls", url]);
+        device._api = VisitorsApi.ApiServer.Create(["--urls", url, "--Logging:LogLevel:Default=Warning"]);
         await device._api.StartAsync();
         Environment.SetEnvironmentVariable("VISITORS_API_URL", url);
         Environment.SetEnvironmentVariable("VISITORS_PREFERENCES", Path.Combine(device._folder, "preferences.json"));
@@ -76,6 +76,21 @@ public sealed class Device : IAsyncDisposable
         return alert!;
     }
 
+    /// <summary>Taps the index-th image button of the page.</summary>
+    public static void Tap(Page page, int index)
+    {
+        ((IButton)page.GetVisualTreeDescendants().OfType<ImageButton>().ElementAt(index)).Clicked();
+    }
+
+    /// <summary>Picks, in the list of the page on screen, the row that shows the text.</summary>
+    public static async Task Pick(string text)
+    {
+        var list = Screen.CurrentPage!.GetVisualTreeDescendants().OfType<CollectionView>().Single();
+        object? row = null;
+        await Until(() => (row = list.ItemsSource?.Cast<object>().FirstOrDefault(r => ((dynamic)r).Name == text)) != null);
+        list.SelectedItem = row;
+    }
+
     /// <summary>Touches the device to a printer's NFC tag.</summary>
     public void TouchTag(string address)
     {
@@ -92,9 +107,13 @@ public sealed class Device : IAsyncDisposable
 
     public static async Task Until(Func<bool> condition)
     {
-        for (var i = 0; i < 200 && !condition(); i++)
+        for (var i = 0; i < 200; i++)
+        {
+            if (condition())
+                return;
             await Task.Delay(50);
-        Assert.True(condition(), "timed out");
+        }
+        Assert.Fail("timed out");
     }
 
     public async ValueTask DisposeAsync()

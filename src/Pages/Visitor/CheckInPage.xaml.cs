@@ -28,17 +28,14 @@ public partial class CheckInPage : ContentPage
     protected override async void OnAppearing()
     {
         base.OnAppearing();
-        // The printer may have been chosen after the constructor ran, so it is read again when
-        // empty; one already shown is kept.
-        if (string.IsNullOrWhiteSpace(_viewModel.PrinterName))
+        // The printer may have been chosen, or changed, after the constructor ran, so it is read
+        // again each time the page appears.
+        var paramsPrinter = Services.CurrentUser.GetPrinter();
+        if (paramsPrinter != null)
         {
-            var paramsPrinter = Services.CurrentUser.GetPrinter();
-            if (paramsPrinter != null)
-            {
-                _viewModel.PrinterName = paramsPrinter.Name;
-                _viewModel.PrinterAddress = paramsPrinter.Address;
-                _viewModel.PrinterIcon = paramsPrinter.Icon;
-            }
+            _viewModel.PrinterName = paramsPrinter.Name;
+            _viewModel.PrinterAddress = paramsPrinter.Address;
+            _viewModel.PrinterIcon = paramsPrinter.Icon;
         }
     }
 
