@@ -8,6 +8,7 @@ public partial class PrinterPage : ContentPage, DiscoveryHandler
 {
     private readonly PrinterViewModel _viewModel;
     private readonly IPrinterHelper _printerHelper = DependencyService.Get<IPrinterHelper>();
+    private readonly INfcManager _nfcManager = DependencyService.Get<INfcManager>();
 
     public PrinterPage(PrinterViewModel viewModel)
     {
@@ -15,20 +16,25 @@ public partial class PrinterPage : ContentPage, DiscoveryHandler
         _viewModel = viewModel;
         BindingContext = _viewModel;
         _viewModel.Page = this;
-
-        var nfcManager = DependencyService.Get<INfcManager>();
-        if (nfcManager.IsNfcAvailable())
-            nfcManager.TagScanned += OnTagScanned;
     }
 
     protected override void OnAppearing()
     {
         base.OnAppearing();
+        // While the page is shown, touching a printer's tag chooses it.
+        if (_nfcManager.IsNfcAvailable())
+            _nfcManager.TagScanned += OnTagScanned;
         if (_viewModel.IsSelectingPrinter)
             return;
         _viewModel.IsSelectingPrinter = true;
         _viewModel.DiscoveredPrinterList.Clear();
         BluetoothDiscoverer.FindPrinters(null, this);
+    }
+
+    protected override void OnDisappearing()
+    {
+        base.OnDisappearing();
+        _nfcManager.TagScanned -= OnTagScanned;
     }
 
     /// <summary>
