@@ -163,6 +163,7 @@ namespace AndroidHost
         protected override object CreatePlatformView() => new();
     }
 
+#pragma warning disable CS0612 // NamedSize is obsolete, but the pages still name sizes
     /// <summary>Android's sizes, in device-independent units, for the named font sizes.</summary>
     internal sealed class NamedSizes : IFontNamedSizeService
     {
@@ -177,6 +178,7 @@ namespace AndroidHost
             _ => 14
         };
     }
+#pragma warning restore CS0612
 
     /// <summary>Runs each action at once on the calling thread.</summary>
     internal sealed class ImmediateDispatcherProvider : IDispatcherProvider, IDispatcher

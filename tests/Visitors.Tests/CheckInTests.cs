@@ -114,4 +114,41 @@ public class CheckInTests
         Assert.Contains("-*Motivo de Visita Requerido", alert);
         Assert.Equal("", device.Spool(Device.PrinterA));
     }
+
+    [Fact]
+    public async Task PickerClosedWithoutAChoiceAndShortDocumentKeepTheForm()
+    {
+        await using var device = await Device.Start();
+        var (page, viewModel) = await OpenCheckIn(device);
+        viewModel.Department = "Contabilidad";
+        Device.Tap(page, 3);
+        await device.Shown<ModalDeparmentPage>();
+        Screen.CurrentPage!.GetVisualTreeDescendants().OfType<Button>().Single(b => b.Text == "Cancelar").SendClicked();
+        await device.Shown<CheckInPage>();
+        Assert.Equal("Contabilidad", viewModel.Department);
+
+        viewModel.DocumentId = "12345678";
+        await viewModel.CheckDocumentCommand.ExecuteAsync(null);
+        viewModel.DocumentId = "123456";
+        await viewModel.CheckDocumentCommand.ExecuteAsync(null);
+        Assert.Equal("Raúl", viewModel.VisitorFirstName);
+        Assert.Empty(Screen.Alerts);
+    }
+
+    [Fact]
+    public async Task PrinterOutOfReachDoesNotUndoTheCheckIn()
+    {
+        await using var device = await Device.Start();
+        var (_, viewModel) = await OpenCheckIn(device);
+        viewModel.PrinterAddress = "AC:3F:A4:00:00:99";
+        viewModel.DocumentId = "87654321";
+        await viewModel.CheckDocumentCommand.ExecuteAsync(null);
+        (viewModel.DepartmentId, viewModel.Department, viewModel.Motive) = ("d2", "Contabilidad", viewModel.ListMotives[2]);
+
+        await viewModel.ItemRegisterVisitCommand.ExecuteAsync(null);
+
+        Assert.Equal("Registro de Visita: López, María", await Device.Alert());
+        await device.Shown<HomePage>();
+        Assert.Equal("", device.Spool(Device.PrinterA));
+    }
 }
