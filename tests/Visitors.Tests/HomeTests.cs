@@ -15,8 +15,15 @@ public class HomeTests
             VisitorId = visitorId, DepartmentId = "d2", EmployeeId = "e3", MotiveId = "m1", OtherMotive = "", CardId = card
         });
 
-    private static async Task<HomePage> ShowHomeAgain(Device device)
+    /// <summary>Logs in, opens two visits, and shows HomePage again so that it reloads.</summary>
+    private static async Task<HomePage> HomeWithTwoVisits(Device device, CurrentPrinter? printer)
     {
+        await device.LogIn();
+        await device.Shown<HomePage>();
+        await OpenVisit("v1");
+        await OpenVisit("v2");
+        if (printer != null)
+            CurrentUser.SetPrinter(printer);
         await device.GoTo<CheckOutPage>();
         var home = await device.GoTo<HomePage>();
         await Device.Until(() => !home.IsBusy && home.Visits.Count == 2);
@@ -27,13 +34,7 @@ public class HomeTests
     public async Task ListsTheOpenVisitsAndPrintsASlipAgain()
     {
         await using var device = await Device.Start();
-        await device.LogIn();
-        await device.Shown<HomePage>();
-        await OpenVisit("v1");
-        await OpenVisit("v2");
-        CurrentUser.SetPrinter(new CurrentPrinter { Name = "Recepción", Address = Device.PrinterA });
-
-        var home = await ShowHomeAgain(device);
+        var home = await HomeWithTwoVisits(device, new CurrentPrinter { Name = "Recepción", Address = Device.PrinterA });
         Assert.Equal(["Fernández, Raúl", "López, María"], home.Visits.Select(v => v.Visitor));
         Assert.Equal(("Contabilidad", "Vega, Carmen", "Reunión"), (home.Visits[1].Department, home.Visits[1].Employee, home.Visits[1].Motive));
 
@@ -48,12 +49,7 @@ public class HomeTests
     public async Task PrintAgainWithoutAPrinterShowsTheAlert()
     {
         await using var device = await Device.Start();
-        await device.LogIn();
-        await device.Shown<HomePage>();
-        await OpenVisit("v1");
-        await OpenVisit("v2");
-
-        var home = await ShowHomeAgain(device);
+        var home = await HomeWithTwoVisits(device, null);
         await home.Visits[0].PrintAgainCommand.ExecuteAsync(null);
 
         Assert.Equal(": Impresora no configurada", await Device.Alert());
