@@ -112,10 +112,18 @@ public static class ApiServer
                 if (visits.Any(x => x.CheckoutTime is null && x.Visitor.Id == visitor.Id))
                     return Bad("El visitante tiene una visita activa");
 
+                // A photo sent for a visitor already on file becomes that visitor's photo.
+                if (!string.IsNullOrWhiteSpace(req.VisitorPhoto) && visitor.Photo != req.VisitorPhoto)
+                {
+                    var index = db.Visitors.IndexOf(visitor);
+                    db.Visitors[index] = visitor = visitor with { Photo = req.VisitorPhoto };
+                }
+
                 var visit = new Visit
                 {
                     Id = NewId(),
                     Visitor = visitor,
+                    VisitorSourceId = string.IsNullOrWhiteSpace(req.VisitorSourceId) ? visitor.VisitorSourceId : req.VisitorSourceId,
                     DepartmentId = req.DepartmentId,
                     EmployeeId = req.EmployeeId,
                     MotiveId = req.MotiveId,
@@ -179,7 +187,7 @@ public static class ApiServer
             v.OtherMotive ?? "",
             $"{v.Visitor.LastName}, {v.Visitor.FirstName}",
             v.Visitor.Photo,
-            db.VisitorSources.FirstOrDefault(s => s.Id == v.Visitor.VisitorSourceId)?.Name ?? "",
+            db.VisitorSources.FirstOrDefault(s => s.Id == v.VisitorSourceId)?.Name ?? "",
             v.CheckinTime.ToString("dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture),
             $"{(int)elapsed.TotalHours}:{elapsed.Minutes:00}");
     }

@@ -29,6 +29,7 @@ public sealed class Visit
 {
     public required string Id { get; init; }
     public required Visitor Visitor { get; init; }
+    public string? VisitorSourceId { get; init; }
     public string? DepartmentId { get; init; }
     public string? EmployeeId { get; init; }
     public string? MotiveId { get; init; }

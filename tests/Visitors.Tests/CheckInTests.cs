@@ -52,10 +52,11 @@ public class CheckInTests
         var slip = device.Spool(Device.PrinterA);
         Assert.Contains("VISITANTE: Fernández, Raúl", slip);
         Assert.Contains("DESTINO: Tecnología", slip);
+        Assert.Contains("DE: Logística Central", slip);
         Assert.Equal(("", "", -1), (viewModel.DocumentId, viewModel.VisitorFirstName, viewModel.MotiveIndex));
         var home = await device.Shown<HomePage>();
         await Device.Until(() => home.Visits.Count == 1);
-        Assert.Equal("Ruiz, Elena", home.Visits[0].Employee);
+        Assert.Equal(("Ruiz, Elena", "Logística Central"), (home.Visits[0].Employee, home.Visits[0].VisitorSource));
     }
 
     [Fact]
