@@ -1,7 +1,8 @@
 // Stand-in for MAUI's Android host (MauiApplication, MauiAppCompatActivity and what they set up):
 // without a screen, it gives MAUI a dispatcher, Preferences kept in a file, the window made from the
 // Application and stand-in handlers, prints each page shown and each alert to standard output, and
-// takes each prompt's answer from the input lines.
+// takes each prompt's answer from the input lines (Display.cs prints the page and carries out the
+// other lines).
 using System.Collections.Concurrent;
 using System.Globalization;
 using System.Reflection;
@@ -50,7 +51,7 @@ namespace Microsoft.Maui
 namespace AndroidHost
 {
     /// <summary>The screen of the stand-in device.</summary>
-    public static class Screen
+    public static partial class Screen
     {
         private static Window? _window;
 
@@ -132,8 +133,14 @@ namespace AndroidHost
 
         private static Task<string?> Prompt(Page page, PromptArguments prompt)
         {
+            Interlocked.Increment(ref _prompts);
             Console.WriteLine($"[prompt] {prompt.Title}: {prompt.Message}");
-            return Task.Run(() => Input.TryTake(out var line, Timeout.Infinite) ? line : null);
+            return Task.Run(() =>
+            {
+                var answered = Input.TryTake(out var line, Timeout.Infinite);
+                Interlocked.Decrement(ref _prompts);
+                return answered ? line : null;
+            });
         }
 
         /// <summary>The app's services, and the alert and prompt that the platform shows.</summary>
