@@ -112,8 +112,10 @@ namespace AndroidHost
                         var shown = entry.IsPassword ? new string('*', entry.Text?.Length ?? 0) : entry.Text;
                         Touchable($"{Caption(entry.Placeholder)} = {shown}{(entry.IsReadOnly ? " (read-only)" : "")}", typed =>
                         {
-                            if (typed == null || entry.IsReadOnly)
-                                return entry.IsReadOnly ? "the field is read-only" : "type into a field with: N = text";
+                            if (entry.IsReadOnly)
+                                return "the field is read-only";
+                            if (typed == null)
+                                return "type into a field with: N = text";
                             entry.Text = typed;
                             entry.SendCompleted();
                             return null;
