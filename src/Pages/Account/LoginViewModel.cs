@@ -70,6 +70,9 @@ namespace Visitors.app.Pages.Account
                 AuthenticateResponse? response = await _authService.Auth(req);
                 if (response == null)
                 {
+                    IsBusy = false;
+                    IsBtnVisible = true;
+                    await DisplayAlert("", "El nombre de usuario o la contraseña no son correctos", "Entiendo");
                     return;
                 }
 
