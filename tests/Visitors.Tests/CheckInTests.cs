@@ -86,6 +86,22 @@ public class CheckInTests
     }
 
     [Fact]
+    public async Task MotivesThatCannotLoadShowTheErrorAndEndTheWait()
+    {
+        await using var device = await Device.Start();
+        await device.LogIn();
+        var home = await device.Shown<HomePage>();
+        await Device.Until(() => !home.IsBusy);
+        await device.StopApi();
+
+        var viewModel = (CheckInViewModel)(await device.GoTo<CheckInPage>()).BindingContext;
+
+        Assert.StartsWith(": ", await Device.Alert());
+        await Device.Until(() => !viewModel.IsBusy);
+        Assert.Empty(viewModel.ListMotives);
+    }
+
+    [Fact]
     public async Task ScannedBarcodeFillsTheDocument()
     {
         await using var device = await Device.Start();

@@ -99,6 +99,9 @@ public sealed class Device : IAsyncDisposable
             .PutExtra(NfcAdapter.ExtraNdefMessages, new IParcelable[] { new NdefMessage([record]) }));
     }
 
+    /// <summary>Takes the API stand-in off the network, as when the network is down.</summary>
+    public Task StopApi() => _api.StopAsync();
+
     public string Spool(string address)
     {
         var file = Path.Combine(_folder, address.Replace(':', '_') + ".prn");

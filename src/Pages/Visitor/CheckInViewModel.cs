@@ -114,10 +114,22 @@ namespace Visitors.app.Pages.Visitor
 
         private async Task DelayedLoad()
         {
-            IsBusy = true;
+            try
+            {
+                IsBusy = true;
 
-            ListMotives = await _listsService.getMotives();
-            IsBusy = false;
+                ListMotives = await _listsService.getMotives();
+            }
+            catch (Exception e)
+            {
+                // The load starts in the constructor, before the page is set, so the alert goes
+                // through the shell.
+                await Shell.Current.DisplayAlert("", e.Message ?? "", "Entiendo");
+            }
+            finally
+            {
+                IsBusy = false;
+            }
         }
 
         /// <summary>
@@ -205,8 +217,7 @@ namespace Visitors.app.Pages.Visitor
                 // Invalid base64 throws here, and the catch below shows the message as an alert
                 // instead of leaving the screen half filled.
                 byte[] imageBytes = Convert.FromBase64String(_base64Image);
-                MemoryStream imageDecodeStream = new MemoryStream(imageBytes);
-                VisitorPhoto = ImageSource.FromStream(() => imageDecodeStream);
+                VisitorPhoto = ImageSource.FromStream(() => new MemoryStream(imageBytes));
 
                 if (string.IsNullOrWhiteSpace(data.DocumentId))
                 {
