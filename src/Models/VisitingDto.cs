@@ -24,8 +24,7 @@ public class VisitingDto
     public string? TimeElapsed { get; set; }
 
     /// <summary>
-    /// The slip text is rendered here through toPrint, so toPrint's non-null rules apply to this
-    /// call too.
+    /// The slip text is rendered here through toPrint.
     /// </summary>
     public Visiting ToModel(Page page, string PrinterAddress,IVisitService visitService ) 
     {
@@ -38,8 +37,7 @@ public class VisitingDto
 
         // Throws FormatException if the photo is not valid base64. Nothing here catches it.
         byte[] bytes = Convert.FromBase64String(item);
-        var imageDecodeStream = new MemoryStream(bytes);
-        var visitorPhoto = ImageSource.FromStream(() => imageDecodeStream);
+        var visitorPhoto = ImageSource.FromStream(() => new MemoryStream(bytes));
 
         return new Visiting(visitService)
         {
@@ -67,16 +65,16 @@ public class VisitingDto
     {
         // Each label plus its padding totals 48: "VISITANTE: " is 11 + 37, "DE: " is 4 + 44 and
         // "DESTINO: " is 9 + 39. PadRight never truncates, so a longer value shifts every later
-        // row. Visitor, VisitorSource, Department, Employee and CheckinTime must be non-null or
-        // this throws. A null Motive adds nothing, so the slip is one row shorter.
+        // row. A null Visitor, VisitorSource, Department, Employee or CheckinTime prints as a blank
+        // value. A null Motive adds nothing, so the slip is one row shorter.
         return "".PadRight(48, '=')
-                +"VISITANTE: "+Visitor.PadRight(37, ' ') + "DE: "+VisitorSource.PadRight(44, ' ')
+                +"VISITANTE: "+(Visitor ?? "").PadRight(37, ' ') + "DE: "+(VisitorSource ?? "").PadRight(44, ' ')
                 +"".PadRight(48, '-')
-                +"DESTINO: "+Department.PadRight(39, ' ')
-                +Employee.PadRight(48, ' ')
+                +"DESTINO: "+(Department ?? "").PadRight(39, ' ')
+                +(Employee ?? "").PadRight(48, ' ')
                 +"".PadRight(48, '-')
                 +Motive?.PadRight(48, ' ')
-                +CheckinTime.PadRight(48, ' ')
+                +(CheckinTime ?? "").PadRight(48, ' ')
                 +"".PadRight(48, ' ')
                 +"".PadRight(48, ' ');
     }

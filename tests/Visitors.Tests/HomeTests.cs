@@ -37,6 +37,12 @@ public class HomeTests
         var home = await HomeWithTwoVisits(device, new CurrentPrinter { Name = "Recepción", Address = Device.PrinterA });
         Assert.Equal(["Fernández, Raúl", "López, María"], home.Visits.Select(v => v.Visitor));
         Assert.Equal(("Contabilidad", "Vega, Carmen", "Reunión"), (home.Visits[1].Department, home.Visits[1].Employee, home.Visits[1].Motive));
+        // A row's photo loads again when its cell is recycled: each load reads it from the start.
+        for (var load = 0; load < 2; load++)
+        {
+            await using var photo = await ((StreamImageSource)home.Visits[0].VisitorPhoto!).Stream(CancellationToken.None);
+            Assert.Equal(0x89, photo.ReadByte());
+        }
 
         await home.Visits[1].PrintAgainCommand.ExecuteAsync(null);
 
