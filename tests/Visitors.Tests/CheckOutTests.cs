@@ -35,12 +35,15 @@ public class CheckOutTests
     }
 
     [Fact]
-    public async Task UnknownDocumentShowsNotFound()
+    public async Task UnknownDocumentShowsNotFoundAndDropsTheVisitFoundBefore()
     {
         await using var device = await Device.Start();
         await device.LogIn();
         await device.Shown<HomePage>();
+        await HomeTests.OpenVisit("v2");
         var viewModel = (CheckOutViewModel)(await device.GoTo<CheckOutPage>()).BindingContext;
+        viewModel.DocumentId = "87654321";
+        await viewModel.CheckDocumentCommand.ExecuteAsync(null);
 
         viewModel.DocumentId = "99999999";
         await viewModel.CheckDocumentCommand.ExecuteAsync(null);

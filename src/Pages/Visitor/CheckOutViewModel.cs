@@ -74,8 +74,7 @@ namespace Visitors.app.Pages.Visitor
                 // this visitor.
                 var image = Visitors.app.Resources.Photos.visitor_checkin;
                 byte[] imageAsBytes = Convert.FromBase64String(image);
-                var imageDecodeStream = new System.IO.MemoryStream(imageAsBytes);
-                VisitorPhoto = ImageSource.FromStream(() => { return imageDecodeStream; });
+                VisitorPhoto = ImageSource.FromStream(() => { return new System.IO.MemoryStream(imageAsBytes); });
                 IsBusy = false;
             }
             catch (Exception)
@@ -83,6 +82,7 @@ namespace Visitors.app.Pages.Visitor
                 // Any failure in the lookup, including a failed photo decode, is reported as a
                 // visit not found.
                 IsBusy = false;
+                Visiting = new Models.Visiting();
                 await DisplayAlert("", "Registro de visita, no encontrado", "Entiendo");
             }
         }
