@@ -77,7 +77,7 @@ namespace Visitors.app.Models
                 }
                 catch (Exception ex)
                 {
-
+                    await DisplayAlert("", ex.Message, "Entiendo");
                 }
                 finally
                 {
