@@ -47,10 +47,12 @@ public partial class CheckInPage : ContentPage
     {
         var modalPage = new ScanPage();
         await Navigation.PushModalAsync(modalPage);
-        // Waits until the scan modal closes; whatever it returns, null included, overwrites
-        // DocumentId without a lookup, so the search button or Enter must still run
-        // CheckDocumentCommand.
-        _viewModel.DocumentId = await modalPage.ModalDismissedTask;
+        // Waits until the scan modal closes; a read overwrites DocumentId without a lookup, so the
+        // search button or Enter must still run CheckDocumentCommand. Closing it without a read
+        // keeps what was typed.
+        var document = await modalPage.ModalDismissedTask;
+        if (document != null)
+            _viewModel.DocumentId = document;
 
     }
     private async void FindvisitorSource_Clicked(object sender, EventArgs e)
@@ -117,7 +119,7 @@ public partial class CheckInPage : ContentPage
         if (photo == null)
             return;
 
-        var stream = await photo.OpenReadAsync();
+        using var stream = await photo.OpenReadAsync();
         if (stream != null)
         {
             var resizedImage = Microsoft.Maui.Graphics.Platform.PlatformImage.FromStream(stream, Microsoft.Maui.Graphics.ImageFormat.Png);

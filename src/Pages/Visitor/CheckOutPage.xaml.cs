@@ -29,7 +29,10 @@ public partial class CheckOutPage : ContentPage
 
         await Navigation.PushModalAsync(modalPage);
 
-        // Waits for the scan page to close, then fills the document field with its result.
-        _viewModel.DocumentId = await modalPage.ModalDismissedTask;
+        // Waits for the scan page to close, then fills the document field with its result, if it
+        // read one.
+        var document = await modalPage.ModalDismissedTask;
+        if (document != null)
+            _viewModel.DocumentId = document;
     }
 }
