@@ -101,7 +101,7 @@ public partial class CheckInPage : ContentPage
             return;
         }
         var dept = new Models.ItemDto() { Id = _viewModel.DepartmentId, Name = _viewModel.Department };
-        var modalPage = new ModalEmployeePage(dept!);
+        var modalPage = new ModalEmployeePage(dept);
         await Navigation.PushModalAsync(modalPage);
        Models.ItemDto? result= await modalPage.ModalDismissedTask;
 
@@ -122,13 +122,13 @@ public partial class CheckInPage : ContentPage
         using var stream = await photo.OpenReadAsync();
         if (stream != null)
         {
-            var resizedImage = Microsoft.Maui.Graphics.Platform.PlatformImage.FromStream(stream, Microsoft.Maui.Graphics.ImageFormat.Png);
-            if (resizedImage == null)
+            var image = Microsoft.Maui.Graphics.Platform.PlatformImage.FromStream(stream, Microsoft.Maui.Graphics.ImageFormat.Png);
+            if (image == null)
                 return;
             // Downsize keeps aspect ratio within 260 pixels, e.g. a 3000x4000 shot becomes
             // 195x260, keeping the Base64 upload small.
-            var image2 = resizedImage.Downsize(260, true);
-            var photoArray = image2.AsBytes();
+            var resizedImage = image.Downsize(260, true);
+            var photoArray = resizedImage.AsBytes();
        
             _viewModel.VisitorPhotoUpload = Convert.ToBase64String(photoArray);
             // The factory wraps the same byte array in a new stream each call, so the image can
