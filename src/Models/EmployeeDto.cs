@@ -14,13 +14,11 @@ namespace Visitors.app.Models
 
         public Item ToModel()
         {
-            Item item = new Item
+            return new Item
             {
                 Id = this.Id,
                 Name = this.Name
             };
-
-            return item;
         }
     }
 }

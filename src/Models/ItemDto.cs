@@ -10,13 +10,11 @@ namespace Visitors.app.Models
         /// </summary>
         public Item ToModel()
         {
-            Item item = new Item()
+            return new Item()
             {
                 Id = this.Id,
                 Name = this.Name
             };
-
-            return item;
         }
     }
 }

@@ -21,7 +21,7 @@ namespace Visitors.app.Models
         /// </summary>
         public static User InitDefault()
         {
-            User user = new User
+            return new User
             {
                 Id = "",
                 FirstName = "",
@@ -29,8 +29,6 @@ namespace Visitors.app.Models
                 Username = "",
                 Token = ""
             };
-
-            return user;
         }
     }
 }
