@@ -89,7 +89,7 @@ namespace Visitors.app.Models
                         {
                             connection?.Close();
                         }
-                        catch (ConnectionException e)
+                        catch (ConnectionException)
                         {
                             
                         }

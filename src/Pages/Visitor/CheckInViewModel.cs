@@ -292,7 +292,7 @@ namespace Visitors.app.Pages.Visitor
                             connection.Open();
                             // The language is fixed to CPCL, so result.toPrint() has to produce
                             // CPCL commands.
-                            Zebra.Sdk.Printer.ZebraPrinter printer = ZebraPrinterFactory.GetInstance(Zebra.Sdk.Printer.PrinterLanguage.CPCL, connection);
+                            ZebraPrinter printer = ZebraPrinterFactory.GetInstance(PrinterLanguage.CPCL, connection);
                             ZebraPrinterFactory.CreateLinkOsPrinter(printer);
                             printer.SendCommand(result.toPrint());
                             // This pause, before finally closes the connection, gives the printer
